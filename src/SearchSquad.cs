@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class SearchSquad : MonoBehaviour {
+
+	tk2dUIItem button;
+
+	void Start () 
+	{
+		button = GetComponent<tk2dUIItem>();
+		button.OnClick += HandleOnClick;
+	}
+
+	void HandleOnClick ()
+	{
+		
+	}
+}
