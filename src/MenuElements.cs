@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A menu screen.
+/// </summary>
+public class MenuElements : MonoBehaviour
+{
+}

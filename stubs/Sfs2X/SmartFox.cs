@@ -1,0 +1,51 @@
+// Stand-in for the network client (outside code, not available here): requests go to
+// the in-process GameServer stand-in, replies come back on ProcessEvents.
+using System;
+using System.Collections.Generic;
+using Sfs2X.Entities.Data;
+
+namespace Sfs2X
+{
+    public class SmartFox
+    {
+        private readonly Queue<(string cmd, ISFSObject data)> replies = new();
+
+        public event Action<string, ISFSObject> OnExtensionResponse;
+
+        public string Host { get; private set; }
+        public int Port { get; private set; }
+        public bool IsConnected { get; private set; }
+
+        public void Connect(string host, int port)
+        {
+            Host = host;
+            Port = port;
+            IsConnected = true;
+            Console.WriteLine("connected to " + host + ":" + port);
+        }
+
+        public void Send(string cmd, ISFSObject data)
+        {
+            if (!IsConnected)
+            {
+                Console.WriteLine("not connected: " + cmd);
+                return;
+            }
+            ISFSObject reply = GameServer.Handle(cmd, data);
+            if (reply != null)
+            {
+                replies.Enqueue((cmd, reply));
+            }
+        }
+
+        /// <summary>Raises the replies queued so far, in order.</summary>
+        public void ProcessEvents()
+        {
+            for (int n = replies.Count; n > 0; n--)
+            {
+                var (cmd, data) = replies.Dequeue();
+                OnExtensionResponse?.Invoke(cmd, data);
+            }
+        }
+    }
+}
