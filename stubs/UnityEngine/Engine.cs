@@ -151,7 +151,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(AnyInstance))
                 {
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly)
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
                     {
                         yield return f;
                     }
