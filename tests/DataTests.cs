@@ -121,7 +121,11 @@ public class DataTests : SceneTest
         var anchored = Get<GUIAlignWithAnchor>("GUIAlignWithAnchor");
         anchored.transform.localPosition = new Vector3(5f, 5f, 0f);
         anchored.owner.AddComponent<Renderer>().bounds = bounds;
+        var anchored2 = Get<GUIAlignWithAnchor2>("GUIAlignWithAnchor2");
+        anchored2.localPosition = new Vector3(5f, 5f, 0f);
+        anchored2.owner.AddComponent<Renderer>().bounds = bounds;
         Run("frames 1");
+        Assert.Equal(new Vector3(-5f, -5f, 0f), anchored2.transform.localPosition);
         Assert.Equal(100f, GameObject.Find("GUIAlign").transform.localPosition.x);
         Assert.Equal(new Vector3(48f, -2f, 0f), GameObject.Find("GUIAlignToParent").transform.localPosition);
         Assert.Equal(new Vector3(5f, 5f, 0f), anchored.transform.localPosition);
