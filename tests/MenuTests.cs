@@ -92,6 +92,17 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
+    public void SquadTournamentCountsTournamentCups()
+    {
+        Connect();
+        ShowPage("squad_tournament");
+        var row = Rows<RatingSquadRow>("squad_tournament/scroll").Single();
+        Assert.Equal(("x1", "Cup_4", "CrossedSwords"), (row.cupValue.text, row.cupIcon.CurrentSpriteName, row.membersIcon.CurrentSpriteName));
+        Assert.Equal("1", Text("squad_tournament/cupFourText"));
+        Assert.False(GameObject.Find("squad_tournament/myratingsquad").activeSelf);
+    }
+
+    [Fact]
     public void SquadNotInTheListIsNotInSquad()
     {
         Connect();
