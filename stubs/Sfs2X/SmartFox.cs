@@ -12,21 +12,17 @@ namespace Sfs2X
 
         public event Action<string, ISFSObject> OnExtensionResponse;
 
-        public string Host { get; private set; }
-        public int Port { get; private set; }
-        public bool IsConnected { get; private set; }
+        private bool connected;
 
         public void Connect(string host, int port)
         {
-            Host = host;
-            Port = port;
-            IsConnected = true;
+            connected = true;
             Console.WriteLine("connected to " + host + ":" + port);
         }
 
         public void Send(string cmd, ISFSObject data)
         {
-            if (!IsConnected)
+            if (!connected)
             {
                 Console.WriteLine("not connected: " + cmd);
                 return;

@@ -289,8 +289,6 @@ namespace UnityEngine
             set { m_LocalPosition = m_Parent == null ? value : value - m_Parent.position; }
         }
 
-        public Vector3 eulerAngles { get { return m_EulerAngles; } }
-
         /// <summary>
         /// Setting the parent keeps the world position, as the engine does.
         /// </summary>
