@@ -22,8 +22,8 @@ public class GrayButton : MonoBehaviour
         set
         {
             mGrayed = value;
-            // Note the mapping: grayed true gives "BtnOrange", false gives "btn_unactive".
-            if (!value)
+            // Grayed gives the inactive look "btn_unactive"; not grayed gives "BtnOrange".
+            if (value)
             {
                 sprite.SetSprite(sprite.GetSpriteIdByName("btn_unactive"));
             }

@@ -94,13 +94,13 @@ public class DataTests : SceneTest
     }
 
     [Fact]
-    public void GrayButtonSwitchesItsSprite()
+    public void GrayedButtonShowsTheInactiveSprite()
     {
         var button = Get<GrayButton>("GrayButton");
         button.grayed = true;
-        Assert.Equal("BtnOrange", button.sprite.CurrentSpriteName);
-        button.grayed = false;
         Assert.Equal("btn_unactive", button.sprite.CurrentSpriteName);
+        button.grayed = false;
+        Assert.Equal("BtnOrange", button.sprite.CurrentSpriteName);
     }
 
     [Fact]

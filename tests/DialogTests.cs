@@ -134,7 +134,10 @@ public class DialogTests : SceneTest
         gift.crystalsInput.Text = "51";
         Assert.False(gift.CheckEnteredNumber());
         Assert.Equal("You cannot send that much.", gift.errormesh.text);
-        gift.crystalsInput.Text = "50";
+        Money.Cry = 20;
+        gift.crystalsInput.Text = "30";
+        Assert.False(gift.CheckEnteredNumber());
+        gift.crystalsInput.Text = "20";
         Assert.True(gift.CheckEnteredNumber());
         Assert.Equal("", gift.errormesh.text);
         Assert.Equal("0", gift.dollarsInput.Text);

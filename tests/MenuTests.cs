@@ -25,6 +25,9 @@ public class MenuTests : SceneTest
         var pinned = Get<RatingPlayerRow>("personal_week/myrating");
         Assert.Equal(("3", "[WOLVES] HAWK"), (pinned.posemesh.text, pinned.nickname.text));
         Assert.False(pinned.gameObject.activeSelf);
+        GameObject.Find("personal_week/scroll/contentContainer").transform.localPosition = new Vector3(0f, -400f, 0f);
+        Run("frames 1");
+        Assert.True(pinned.gameObject.activeSelf);
 
         ShowPage("personal_alltime");
         ShowPage("personal_week");
@@ -229,6 +232,12 @@ public class MenuTests : SceneTest
         Assert.Equal(("HIRE MERCENARY", "1 000", "105"), (dialog.header.text, dialog.pointsText.text, dialog.costText.text));
         Run("click MercHireDialog/cupOptionTrigger/uiItem", "frames 1");
         Assert.Equal("115", dialog.costText.text);
+        Rankpoints.Value = 0;
+        Run("frames 1");
+        Assert.Equal("130", dialog.costText.text);
+        Rankpoints.Value = 5000;
+        Run("frames 1");
+        Assert.Equal("110", dialog.costText.text);
         Run("click MercHireDialog/button", "frames 1");
         Assert.Equal(1, Count("server <- merc.hire {merc_id=2002, squad_cup=True}"));
         Assert.True(SAUser.is_employer);

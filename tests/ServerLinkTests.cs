@@ -70,4 +70,16 @@ public class ServerLinkTests : SceneTest
         GameObject.Find("Sensitivity").SetActive(false);
         Assert.Equal(1, Count("sensitivity.set"));
     }
+
+    [Fact]
+    public void SensitivityMapsBothWaysOnEachSideOfOne()
+    {
+        SensitivityController.SetSensitivity(0.125f);
+        Assert.Equal(0.75f, SensitivityController.GetInGameSensitivity());
+        SensitivityController.SetInGameSensitivity(0.75f);
+        Assert.Equal(0.125f, SensitivityController.GetSensitivity());
+        SensitivityController.SetInGameSensitivity(2.5f);
+        Assert.Equal(0.625f, SensitivityController.GetSensitivity());
+        Assert.Equal(2.5f, SensitivityController.GetInGameSensitivity());
+    }
 }
