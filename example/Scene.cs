@@ -164,10 +164,15 @@ public static class Scene
 
     /// <summary>
     /// A rating row as its prefab has it: the highlight's sprites, a gold first place, the parts
-    /// its data shows hidden.
+    /// its data shows hidden, a contract's progress bar at its full width inside its progress.
     /// </summary>
     private static GameObject Row(Component row)
     {
+        if (row is RatingPlayerRow playerRow)
+        {
+            playerRow.progressBar.transform.parent = playerRow.progress.transform;
+            playerRow.progressBar.dimensions = new Vector2(300f, 20f);
+        }
         row.GetType().GetField("goodcolor").SetValue(row, new Color(1f, 0.8f, 0f));
         foreach (Transform part in row.transform)
         {

@@ -178,6 +178,8 @@ public class MenuTests : SceneTest
         Assert.Equal(("SHADE", "Cup_2"), (rows[0].nickname.text, rows[0].cupIcon.CurrentSpriteName));
         Assert.Equal(new[] { 2003, 2004 }, MercContractBtnControl.my_active_mercs);
         Assert.Equal(("CANCELLED", false, true), (rows[2].costValue.text, rows[2].progress.gameObject.activeSelf, rows[2].cost.activeSelf));
+        Assert.Equal(new[] { 180f, 30f }, rows.Take(2).Select(r => r.progressBar.dimensions.x));
+        Assert.False(rows[2].progressBar.gameObject.activeInHierarchy);
 
         Run("down mercenary_myMercs/scroll/contentContainer/RatingPlayerRow/progress");
         Assert.Equal("600/ 1 000", rows[0].nickname.text);
