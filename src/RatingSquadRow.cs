@@ -130,10 +130,10 @@ public class RatingSquadRow : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Handlers are added in OnEnable and removed only here, so each disable and re-enable adds one
-	/// more subscription.
+	/// Handlers are added in OnEnable and removed here, so each enable cycle keeps exactly one
+	/// subscription.
 	/// </summary>
-	void OnDestroy () {
+	void OnDisable () {
 		Localization.OnRefresh -= OnRefreshLocalization;
 		if (SquadButton != null)
 		{

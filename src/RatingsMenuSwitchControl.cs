@@ -122,8 +122,7 @@ public class RatingsMenuSwitchControl : MonoBehaviour {
 				break;
 			}
 			leftSprite.color = new Color(leftSprite.color.r, leftSprite.color.g, leftSprite.color.b, Mathf.SmoothDamp(leftSprite.color.a, 1, ref velo[0], fadeTime - i));
-			// The right alpha is damped from the left sprite's alpha, so both fade together.
-			rightSprite.color = new Color(rightSprite.color.r, rightSprite.color.g, rightSprite.color.b, Mathf.SmoothDamp(leftSprite.color.a, 1, ref velo[1], fadeTime - i));
+			rightSprite.color = new Color(rightSprite.color.r, rightSprite.color.g, rightSprite.color.b, Mathf.SmoothDamp(rightSprite.color.a, 1, ref velo[1], fadeTime - i));
 			leftBtn.transform.localPosition = Vector3.SmoothDamp(leftBtn.transform.localPosition, startPositions[0], ref veloV3[0], fadeTime - i);
 			rightBtn.transform.localPosition = Vector3.SmoothDamp(rightBtn.transform.localPosition, startPositions[1], ref veloV3[1], fadeTime - i);
 			// The time left, fadeTime - i, is the smoothing time, so the motion tightens as the

@@ -146,10 +146,11 @@ public class TransferGiftDialog : DialogBasic
             return false;
         }
 
-        // Each amount must fit both the gift limit and the current balance; breaking any of the
-        // four limits rejects the whole transfer.
+        // Each amount must be at least 0 and fit both the gift limit and the current balance;
+        // breaking any of these limits rejects the whole transfer.
         if (int.Parse(dollarsInput.Text) > SAUser.gift_dollars || int.Parse(crystalsInput.Text) > SAUser.gift_crystals ||
-		    int.Parse(dollarsInput.Text) > Money.Dollars || int.Parse(crystalsInput.Text) > Money.Cry)
+		    int.Parse(dollarsInput.Text) > Money.Dollars || int.Parse(crystalsInput.Text) > Money.Cry ||
+		    int.Parse(dollarsInput.Text) < 0 || int.Parse(crystalsInput.Text) < 0)
         {
             SetError("GIFT_ERROR");
             return false;

@@ -134,6 +134,8 @@ public class DialogTests : SceneTest
         gift.crystalsInput.Text = "51";
         Assert.False(gift.CheckEnteredNumber());
         Assert.Equal("You cannot send that much.", gift.errormesh.text);
+        gift.crystalsInput.Text = "-5";
+        Assert.False(gift.CheckEnteredNumber());
         Money.Cry = 20;
         gift.crystalsInput.Text = "30";
         Assert.False(gift.CheckEnteredNumber());

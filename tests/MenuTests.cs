@@ -292,7 +292,7 @@ public class MenuTests : SceneTest
         var arrow = GameObject.Find("Arrows/rightBtn/sprite").GetComponent<tk2dSprite>();
         Assert.True(arrow.color.a < 0.5f);
         Run("frames 5");
-        Assert.True(arrow.color.a > 0.9f);
+        Assert.True(arrow.color.a > 0.8f);
 
         Run("click Arrows/leftBtn", "click Arrows/leftBtn");
         Assert.True(GameObject.Find("mercenary_contracts").activeSelf);
