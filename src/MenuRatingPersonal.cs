@@ -115,8 +115,8 @@ public class MenuRatingPersonal : MonoBehaviour
 		guicamera = tk2dCamera.Instance;
 		// The top line spans the camera width less a 272-unit margin each side. For example, xMax
 		// 1024 gives (1024 - 272) * 2 = 1504.
-		float num = (guicamera.ScreenExtents.xMax - 272f) * 2f;
-		lineTop.dimensions = new Vector2(num, lineTop.dimensions.y);
+		float lineWidth = (guicamera.ScreenExtents.xMax - 272f) * 2f;
+		lineTop.dimensions = new Vector2(lineWidth, lineTop.dimensions.y);
 		if (type == Type.personal)
 		{
 			switch (area)
@@ -256,10 +256,10 @@ public class MenuRatingPersonal : MonoBehaviour
 			ratingSquadRow.posemesh.text = (i + 1).ToString();
 			ratingSquadRow.squadName.text = squads[i].name;
 			ratingSquadRow.squadIcon.spriteId = ratingSquadRow.squadIcon.GetSpriteIdByName(Shop.emblems[squads[i].emblem_id].name);
-			bool flag = false;
+			bool isTournament = false;
 			if (area == Areas.tournament)
 			{
-				flag = true;
+				isTournament = true;
 				ratingSquadRow.cupIcon.SetSprite("Cup_4");
 				ratingSquadRow.membersIcon.SetSprite("CrossedSwords");
 				ratingSquadRow.rankIcon.SetSprite("star_mmr");
@@ -269,14 +269,14 @@ public class MenuRatingPersonal : MonoBehaviour
 				myratingsquad.rankIcon.scale = new Vector3(0.85f, 0.85f, 1f);
 			}
 			// Tournament standings use the squad's cup_4 count. Every other squad tab uses cup_2.
-			int num = ((!flag) ? squad.cup_2 : squad.cup_4);
-			if (num != 0)
+			int cupCount = isTournament ? squad.cup_4 : squad.cup_2;
+			if (cupCount != 0)
 			{
 				ratingSquadRow.cup.gameObject.SetActive(true);
 				// The sign of the cup count only picks the styling. The label shows its absolute
 				// value, and a positive count dims the icon.
-				ratingSquadRow.cupValue.text = "x" + Mathf.Abs(num);
-				if (num > 0)
+				ratingSquadRow.cupValue.text = "x" + Mathf.Abs(cupCount);
+				if (cupCount > 0)
 				{
 					ratingSquadRow.cupIcon.color = colorTransparency;
 				}
@@ -298,11 +298,11 @@ public class MenuRatingPersonal : MonoBehaviour
 				myratingsquad.posemesh.text = (i + 1).ToString();
 				myratingsquad.squadName.text = squads[i].name;
 				myratingsquad.squadIcon.spriteId = ratingSquadRow.squadIcon.GetSpriteIdByName(Shop.emblems[squads[i].emblem_id].name);
-				if (num != 0)
+				if (cupCount != 0)
 				{
 					myratingsquad.cup.gameObject.SetActive(true);
-					myratingsquad.cupValue.text = "x" + Mathf.Abs(num);
-					if (num > 0)
+					myratingsquad.cupValue.text = "x" + Mathf.Abs(cupCount);
+					if (cupCount > 0)
 					{
 						myratingsquad.cupIcon.color = colorTransparency;
 					}
@@ -373,12 +373,12 @@ public class MenuRatingPersonal : MonoBehaviour
 			// The status label is filled for every squad but shown only when status is 1.
 			ratingSquadRow.squadStatus.text = Localization.GetTranslationForWord(Localization.GetWord(squads[i].GetStatusText()));
 			ratingSquadRow.squadIcon.spriteId = ratingSquadRow.squadIcon.GetSpriteIdByName(Shop.emblems[squads[i].emblem_id].name);
-			int num = squad.cup_2;
-			if (num != 0)
+			int cupCount = squad.cup_2;
+			if (cupCount != 0)
 			{
 				ratingSquadRow.cup.gameObject.SetActive(true);
-				ratingSquadRow.cupValue.text = "x" + Mathf.Abs(num);
-				if (num > 0)
+				ratingSquadRow.cupValue.text = "x" + Mathf.Abs(cupCount);
+				if (cupCount > 0)
 				{
 					ratingSquadRow.cupIcon.color = colorTransparency;
 				}
@@ -408,7 +408,7 @@ public class MenuRatingPersonal : MonoBehaviour
 		for (int i = 0; i < listCupRating.Count; i++)
 		{
 			CupRating cupRating = listCupRating[i];
-			int num = cupRating.flag_id;
+			int flagId = cupRating.flag_id;
 			GameObject gameObject = Object.Instantiate(cupratingrowprefab);
 			gameObject.transform.parent = scroll.contentContainer.transform;
 			gameObject.transform.localPosition = new Vector3(0f, i * 110 * -1, 0f);
@@ -416,8 +416,8 @@ public class MenuRatingPersonal : MonoBehaviour
 			ratingCupRow.posemesh.text = (i + 1).ToString();
 			// flag_id indexes ServerData.flagInfo directly, and the entry's name serves as both
 			// sprite and localisation key.
-			ratingCupRow.flagicon.SetSprite(ServerData.flagInfo[num].name);
-			ratingCupRow.flagname.text = Localization.GetTranslationForWord(Localization.GetWord(ServerData.flagInfo[num].name)).ToUpper();
+			ratingCupRow.flagicon.SetSprite(ServerData.flagInfo[flagId].name);
+			ratingCupRow.flagname.text = Localization.GetTranslationForWord(Localization.GetWord(ServerData.flagInfo[flagId].name)).ToUpper();
 			int[] cups = cupRating.cups;
 			// A cup is shown only when its array slot exists and its count is above zero.
 			if (cups.Length > 0 && cups[0] > 0)
@@ -436,13 +436,13 @@ public class MenuRatingPersonal : MonoBehaviour
 				ratingCupRow.isFirstPlace = true;
 			}
 			// The viewer's country row is the first one whose flag matches the viewer's flag.
-			if (num == SAUser.flag_id && myratecupobj == null)
+			if (flagId == SAUser.flag_id && myratecupobj == null)
 			{
 				myrowinlistgo = gameObject;
 				myratecupobj = cupRating;
 				myratingcup.posemesh.text = (i + 1).ToString();
-				myratingcup.flagicon.SetSprite(ServerData.flagInfo[num].name);
-				myratingcup.flagname.text = Localization.GetTranslationForWord(Localization.GetWord(ServerData.flagInfo[num].name)).ToUpper();
+				myratingcup.flagicon.SetSprite(ServerData.flagInfo[flagId].name);
+				myratingcup.flagname.text = Localization.GetTranslationForWord(Localization.GetWord(ServerData.flagInfo[flagId].name)).ToUpper();
 				if (cups.Length > 0 && cups[0] > 0)
 				{
 					myratingcup.cup1.gameObject.SetActive(true);
@@ -488,11 +488,11 @@ public class MenuRatingPersonal : MonoBehaviour
 			ratingPlayerRow.rankicon.SetSprite(Title.GetImageName(sFSObject.GetLongOrInt("rpi", "rankpointsforimage")));
 			ratingPlayerRow.flagicon.SetSprite(ServerData.flagInfo[sFSObject.GetInt("flag")].name);
 			ratingPlayerRow.nickname.text = sFSObject.GetUtfString("nickname").ToUpper();
-			string text = sFSObject.GetUtfString("squad_name").ToUpper();
+			string squadName = sFSObject.GetUtfString("squad_name").ToUpper();
 			// A non-empty squad name is put in front of the nickname in brackets.
-			if (text != string.Empty)
+			if (squadName != string.Empty)
 			{
-				ratingPlayerRow.nickname.text = "[" + text + "] " + ratingPlayerRow.nickname.text;
+				ratingPlayerRow.nickname.text = "[" + squadName + "] " + ratingPlayerRow.nickname.text;
 			}
 			int avatarId = sFSObject.GetInt("avatar_id");
 			ratingPlayerRow.avatar.spriteId = ratingPlayerRow.avatar.GetSpriteIdByName(Shop.avatars[avatarId].name);
@@ -542,9 +542,9 @@ public class MenuRatingPersonal : MonoBehaviour
 				myrating.avatar.spriteId = myrating.avatar.GetSpriteIdByName(Shop.avatars[avatarId].name);
 				myrating.flagicon.SetSprite(ServerData.flagInfo[sFSObject.GetInt("flag")].name);
 				myrating.nickname.text = sFSObject.GetUtfString("nickname").ToUpper();
-				if (text != string.Empty)
+				if (squadName != string.Empty)
 				{
-					myrating.nickname.text = "[" + text + "] " + myrating.nickname.text;
+					myrating.nickname.text = "[" + squadName + "] " + myrating.nickname.text;
 				}
 				myrating.rankpoints.text = sFSObject.GetLongOrInt("rp", "rankpoints").ToString();
 				if ((cupOne != 0 || cupThree < 0) && myrating.cup != null)
@@ -635,15 +635,15 @@ public class MenuRatingPersonal : MonoBehaviour
 			gameObject.transform.parent = scroll.contentContainer.transform;
 			gameObject.transform.localPosition = new Vector3(0f, i * 110 * -1, 0f);
 			RatingPlayerRow ratingPlayerRow = gameObject.GetComponent<RatingPlayerRow>();
-			int num = i + 1;
-			ratingPlayerRow.posemesh.text = num.ToString();
+			int position = i + 1;
+			ratingPlayerRow.posemesh.text = position.ToString();
 			ratingPlayerRow.rankicon.SetSprite(Title.GetImageName(sFSObject.GetLongOrInt("rp", "rankpoints")));
 			ratingPlayerRow.flagicon.SetSprite(ServerData.flagInfo[sFSObject.GetInt("flag_id")].name);
 			ratingPlayerRow.nickname.text = sFSObject.GetUtfString("name").ToUpper();
-			string text = sFSObject.GetUtfString("squad_name").ToUpper();
-			if (text != string.Empty)
+			string squadName = sFSObject.GetUtfString("squad_name").ToUpper();
+			if (squadName != string.Empty)
 			{
-				ratingPlayerRow.nickname.text = "[" + text + "] " + ratingPlayerRow.nickname.text;
+				ratingPlayerRow.nickname.text = "[" + squadName + "] " + ratingPlayerRow.nickname.text;
 			}
 			int avatarId = sFSObject.GetInt("avatar_id");
 			ratingPlayerRow.avatar.spriteId = ratingPlayerRow.avatar.GetSpriteIdByName(Shop.avatars[avatarId].name);
@@ -652,28 +652,28 @@ public class MenuRatingPersonal : MonoBehaviour
 			// Average contract time per contract taken, treated as minutes. For example,
 			// contracts_time 3000 and contracts_taken 2 give 1500, which is 1 day, 1 hour and 0
 			// minutes.
-			int num2;
-			int num3;
-			int num4;
+			int days;
+			int hours;
+			int minutes;
 			// Only players with at least one completed contract get an average. Everyone else
 			// shows "---".
 			if (sFSObject.GetInt("contracts_completed") != 0)
 			{
-				int num5 = sFSObject.GetInt("contracts_time") / sFSObject.GetInt("contracts_taken");
-				num2 = num5 / 60 / 24;
-				num3 = num5 / 60 % 24;
-				num4 = num5 % 60;
+				int averageMinutes = sFSObject.GetInt("contracts_time") / sFSObject.GetInt("contracts_taken");
+				days = averageMinutes / 60 / 24;
+				hours = averageMinutes / 60 % 24;
+				minutes = averageMinutes % 60;
 			}
 			else
 			{
-				num2 = 0;
-				num3 = 0;
-				num4 = 0;
+				days = 0;
+				hours = 0;
+				minutes = 0;
 			}
-			string text2;
-			if (num2 != 0)
+			string daysText;
+			if (days != 0)
 			{
-				text2 = num2 + " " + Words.GetNumEnding(num2, new string[3]
+				daysText = days + " " + Words.GetNumEnding(days, new string[3]
 				{
 					Localization.GetTranslationForWord(Localization.GetWord("TIME_DAY")),
 					Localization.GetTranslationForWord(Localization.GetWord("TIME_DAYS2")),
@@ -682,12 +682,12 @@ public class MenuRatingPersonal : MonoBehaviour
 			}
 			else
 			{
-				text2 = string.Empty;
+				daysText = string.Empty;
 			}
-			string text3;
-			if (num3 != 0)
+			string hoursText;
+			if (hours != 0)
 			{
-				text3 = " " + num3 + " " + Words.GetNumEnding(num3, new string[3]
+				hoursText = " " + hours + " " + Words.GetNumEnding(hours, new string[3]
 				{
 					Localization.GetTranslationForWord(Localization.GetWord("TIME_HOUR")),
 					Localization.GetTranslationForWord(Localization.GetWord("TIME_HOURS2")),
@@ -696,12 +696,12 @@ public class MenuRatingPersonal : MonoBehaviour
 			}
 			else
 			{
-				text3 = string.Empty;
+				hoursText = string.Empty;
 			}
-			string text4;
-			if (num4 != 0)
+			string minutesText;
+			if (minutes != 0)
 			{
-				text4 = " " + num4 + " " + Words.GetNumEnding(num4, new string[3]
+				minutesText = " " + minutes + " " + Words.GetNumEnding(minutes, new string[3]
 				{
 					Localization.GetTranslationForWord(Localization.GetWord("TIME_MIN")),
 					Localization.GetTranslationForWord(Localization.GetWord("TIME_MIN")),
@@ -710,21 +710,21 @@ public class MenuRatingPersonal : MonoBehaviour
 			}
 			else
 			{
-				text4 = string.Empty;
+				minutesText = string.Empty;
 			}
 			// When there is a day part, minutes are dropped. For example, 1500 shows as "1 day 1
 			// hour", while 90 shows as "1 hour 30 min".
-			if (num2 == 0 && num3 == 0 && num4 == 0)
+			if (days == 0 && hours == 0 && minutes == 0)
 			{
 				ratingPlayerRow.rankpoints.text = "---";
 			}
-			else if (num2 == 0)
+			else if (days == 0)
 			{
-				ratingPlayerRow.rankpoints.text = text3 + text4;
+				ratingPlayerRow.rankpoints.text = hoursText + minutesText;
 			}
 			else
 			{
-				ratingPlayerRow.rankpoints.text = text2 + text3;
+				ratingPlayerRow.rankpoints.text = daysText + hoursText;
 			}
 			if (i == 0)
 			{
@@ -738,14 +738,14 @@ public class MenuRatingPersonal : MonoBehaviour
 				{
 					myrowinlistgo = gameObject;
 					myrateobj = sFSObject;
-					myrating.posemesh.text = num.ToString();
+					myrating.posemesh.text = position.ToString();
 					myrating.rankicon.SetSprite(Title.GetImageName(sFSObject.GetLongOrInt("rp", "rankpoints")));
 					myrating.avatar.spriteId = myrating.avatar.GetSpriteIdByName(Shop.avatars[avatarId].name);
 					myrating.flagicon.SetSprite(ServerData.flagInfo[sFSObject.GetInt("flag_id")].name);
 					myrating.nickname.text = sFSObject.GetUtfString("name").ToUpper();
-					if (text != string.Empty)
+					if (squadName != string.Empty)
 					{
-						myrating.nickname.text = "[" + text + "] " + myrating.nickname.text;
+						myrating.nickname.text = "[" + squadName + "] " + myrating.nickname.text;
 					}
 					myrating.contracts.text = ratingPlayerRow.contracts.text;
 					myrating.rankpoints.text = ratingPlayerRow.rankpoints.text;
@@ -762,8 +762,7 @@ public class MenuRatingPersonal : MonoBehaviour
 				// Players who are not active are drawn with a faded nickname at about 30% alpha.
 				if (!sFSObject.GetBool("is_active"))
 				{
-					Color color = new Color(1f, 1f, 1f, 0.3019608f);
-					ratingPlayerRow.nickname.color = color;
+					ratingPlayerRow.nickname.color = new Color(1f, 1f, 1f, 0.3019608f);
 				}
 			}
 		}
@@ -813,11 +812,11 @@ public class MenuRatingPersonal : MonoBehaviour
 			dateTime = dateTime.AddSeconds(sFSObject.GetInt("start")).ToLocalTime();
 			// The date is formatted with the current UI language's culture, so month names follow
 			// the game language.
-			ratingPlayerRow.posemesh.text = string.Format(System.Globalization.CultureInfo.CreateSpecificCulture(Localization.currentLanguage.ToString()), "{0:dd MMM HH:mm}", new object[1] { dateTime }).ToUpper();
-			int num = 0;
+			ratingPlayerRow.posemesh.text = string.Format(System.Globalization.CultureInfo.CreateSpecificCulture(Localization.currentLanguage.ToString()), "{0:dd MMM HH:mm}", dateTime).ToUpper();
+			int payout = 0;
 			// Fraction of the goal reached. It sizes the progress bar and gates the prolong
 			// button.
-			float num2 = (float)sFSObject.GetInt("progress") / (float)sFSObject.GetInt("goal");
+			float progress = (float)sFSObject.GetInt("progress") / sFSObject.GetInt("goal");
 			if (ServerData.IsMercenary( ) || ServerData.HasActiveContract())
 			{
 				ratingPlayerRow.cost.gameObject.SetActive(true);
@@ -825,27 +824,24 @@ public class MenuRatingPersonal : MonoBehaviour
 				// 60 with cost 200 shows 100. Every other result shows the full cost.
 				if (sFSObject.GetInt("result") == -1)
 				{
-					num = (int)(num2 * (float)sFSObject.GetInt("cost"));
+					payout = (int)(progress * sFSObject.GetInt("cost"));
 				}
 				else
 				{
-					num = sFSObject.GetInt("cost");
+					payout = sFSObject.GetInt("cost");
 				}
-				ratingPlayerRow.costValue.text = num.ToString();
+				ratingPlayerRow.costValue.text = payout.ToString();
 				if (sFSObject.GetInt("result") != 0 && sFSObject.GetInt("end") != 0)
 				{
-					int num3 = 0;
-					int num4 = 0;
-					int num5 = 0;
 					// end and start are Unix seconds. For example, a span of 90061 seconds gives 1
 					// day, 1 hour and 1 minute.
-					num3 = (sFSObject.GetInt("end") - sFSObject.GetInt("start")) / 60 / 60 / 24;
-					num4 = (sFSObject.GetInt("end") - sFSObject.GetInt("start")) / 60 / 60 % 24;
-					num5 = (sFSObject.GetInt("end") - sFSObject.GetInt("start")) / 60 % 60;
-					string text;
-					if (num3 != 0)
+					int days = (sFSObject.GetInt("end") - sFSObject.GetInt("start")) / 60 / 60 / 24;
+					int hours = (sFSObject.GetInt("end") - sFSObject.GetInt("start")) / 60 / 60 % 24;
+					int minutes = (sFSObject.GetInt("end") - sFSObject.GetInt("start")) / 60 % 60;
+					string daysText;
+					if (days != 0)
 					{
-						text = num3 + " " + Words.GetNumEnding(num3, new string[3]
+						daysText = days + " " + Words.GetNumEnding(days, new string[3]
 						{
 							Localization.GetTranslationForWord(Localization.GetWord("TIME_DAY")),
 							Localization.GetTranslationForWord(Localization.GetWord("TIME_DAYS2")),
@@ -854,12 +850,12 @@ public class MenuRatingPersonal : MonoBehaviour
 					}
 					else
 					{
-						text = string.Empty;
+						daysText = string.Empty;
 					}
-					string text2;
-					if (num4 != 0)
+					string hoursText;
+					if (hours != 0)
 					{
-						text2 = " " + num4 + " " + Words.GetNumEnding(num4, new string[3]
+						hoursText = " " + hours + " " + Words.GetNumEnding(hours, new string[3]
 						{
 							Localization.GetTranslationForWord(Localization.GetWord("TIME_HOUR")),
 							Localization.GetTranslationForWord(Localization.GetWord("TIME_HOURS2")),
@@ -868,12 +864,12 @@ public class MenuRatingPersonal : MonoBehaviour
 					}
 					else
 					{
-						text2 = string.Empty;
+						hoursText = string.Empty;
 					}
-					string text3;
-					if (num5 != 0)
+					string minutesText;
+					if (minutes != 0)
 					{
-						text3 = " " + num5 + " " + Words.GetNumEnding(num5, new string[3]
+						minutesText = " " + minutes + " " + Words.GetNumEnding(minutes, new string[3]
 						{
 							Localization.GetTranslationForWord(Localization.GetWord("TIME_MIN")),
 							Localization.GetTranslationForWord(Localization.GetWord("TIME_MIN")),
@@ -882,20 +878,20 @@ public class MenuRatingPersonal : MonoBehaviour
 					}
 					else
 					{
-						text3 = string.Empty;
+						minutesText = string.Empty;
 					}
 					// As in the ranking list, minutes are left out once there is a whole day.
-					if (num3 == 0 && num4 == 0 && num5 == 0)
+					if (days == 0 && hours == 0 && minutes == 0)
 					{
 						ratingPlayerRow.averageTime = "---";
 					}
-					else if (num3 == 0)
+					else if (days == 0)
 					{
-						ratingPlayerRow.averageTime = text2 + text3;
+						ratingPlayerRow.averageTime = hoursText + minutesText;
 					}
 					else
 					{
-						ratingPlayerRow.averageTime = text + text2;
+						ratingPlayerRow.averageTime = daysText + hoursText;
 					}
 					ratingPlayerRow.timeBtn.gameObject.SetActive(true);
 				}
@@ -912,19 +908,19 @@ public class MenuRatingPersonal : MonoBehaviour
 				float x = ratingPlayerRow.progressBar.dimensions.x;
 				// A contract that is almost done is capped at 98% width, so the bar looks full
 				// only when progress reaches the goal exactly.
-				if ( num2 > 0.98f && num2 < 1)
+				if (progress > 0.98f && progress < 1)
                 {
-					num2 = 0.98f;
+					progress = 0.98f;
 				}	
 				// The bar width is the prefab width times the fraction. For example, width 300 and
 				// fraction 0.5 give 150.
-				ratingPlayerRow.progressBar.dimensions = new Vector2(x * num2 , ratingPlayerRow.progressBar.dimensions.y);
+				ratingPlayerRow.progressBar.dimensions = new Vector2(x * progress, ratingPlayerRow.progressBar.dimensions.y);
 				ratingPlayerRow.points_progress = sFSObject.GetInt("progress");
 				ratingPlayerRow.points_goal = sFSObject.GetInt("goal");
 				// Prolonging is offered only for a running contract (result 0) that is at least
 				// half done, has no follow-up contract yet, and is not already listed as prolonged
 				// in this client.
-				ratingPlayerRow.prolongBtn.gameObject.SetActive(num2 >= 0.5f && sFSObject.GetInt("result") == 0 && sFSObject.GetInt("next_contract") == 0 && !MercContractBtnControl.prolonged_contracts.Contains(sFSObject.GetInt("id")));
+				ratingPlayerRow.prolongBtn.gameObject.SetActive(progress >= 0.5f && sFSObject.GetInt("result") == 0 && sFSObject.GetInt("next_contract") == 0 && !MercContractBtnControl.prolonged_contracts.Contains(sFSObject.GetInt("id")));
 				ratingPlayerRow.contract_id = sFSObject.GetInt("id");
 				ratingPlayerRow.contract_merc_id = sFSObject.GetInt("merc_id");
 				ratingPlayerRow.cup_option = sFSObject.GetInt("squad_cup");
@@ -984,10 +980,10 @@ public class MenuRatingPersonal : MonoBehaviour
 	public void On()
 	{
 		on = true;
-		long uTCUnixTimeMSecs = Util.GetUTCUnixTimeMSecs();
+		long now = Util.GetUTCUnixTimeMSecs();
 		// Throttle: if the last load was under 60000 ms (one minute) ago, the rows already built
 		// are shown again instead of asking the server.
-		if (lastTimeOn > uTCUnixTimeMSecs - 60000)
+		if (lastTimeOn > now - 60000)
 		{
 			loadinggo.SetActive(false);
 			contentgo.SetActive(true);
@@ -996,7 +992,7 @@ public class MenuRatingPersonal : MonoBehaviour
 		{
 			// The time is stamped before the request, so a failed or slow reply still counts
 			// against the one-minute limit.
-			lastTimeOn = uTCUnixTimeMSecs;
+			lastTimeOn = now;
 			Reset();
 			if (area != Areas.flag)
 			{
