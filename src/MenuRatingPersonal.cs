@@ -248,11 +248,11 @@ public class MenuRatingPersonal : MonoBehaviour
 		for (int i = 0; i < squads.Count; i++)
 		{
 			Squad squad = squads[i];
-			GameObject gameObject = Object.Instantiate(squadratingrowprefab);
-			gameObject.transform.parent = scroll.contentContainer.transform;
+			GameObject rowgo = Instantiate(squadratingrowprefab);
+			rowgo.transform.parent = scroll.contentContainer.transform;
 			// Rows are stacked 110 units apart going down. For example, index 3 sits at y = -330.
-			gameObject.transform.localPosition = new Vector3(0f, i * 110 * -1, 0f);
-			RatingSquadRow ratingSquadRow = gameObject.GetComponent<RatingSquadRow>();
+			rowgo.transform.localPosition = new Vector3(0f, -i * 110, 0f);
+			RatingSquadRow ratingSquadRow = rowgo.GetComponent<RatingSquadRow>();
 			ratingSquadRow.posemesh.text = (i + 1).ToString();
 			ratingSquadRow.squadName.text = squads[i].name;
 			ratingSquadRow.squadIcon.spriteId = ratingSquadRow.squadIcon.GetSpriteIdByName(Shop.emblems[squads[i].emblem_id].name);
@@ -293,7 +293,7 @@ public class MenuRatingPersonal : MonoBehaviour
 			// Only the first row that matches the viewer's squad fills the pinned row.
 			if (SAUser.squad != null && squads[i].id == SAUser.squad.id && myratesquadobj == null)
 			{
-				myrowinlistgo = gameObject;
+				myrowinlistgo = rowgo;
 				myratesquadobj = squad;
 				myratingsquad.posemesh.text = (i + 1).ToString();
 				myratingsquad.squadName.text = squads[i].name;
@@ -314,7 +314,7 @@ public class MenuRatingPersonal : MonoBehaviour
 			}
 			if (i == 100 || (i == squads.Count - 1 && myratesquadobj != null))
 			{
-				Destroy(gameObject);
+				Destroy(rowgo);
 			}
 			if (ratingSquadRow != null)
 			{
@@ -354,7 +354,7 @@ public class MenuRatingPersonal : MonoBehaviour
 	private void OnSquadSearch(List<Squad> squads)
 	{
 		// find and findOpen share OnSquadSearchOk, so only the visible tab builds rows.
-		if (!base.gameObject.active)
+		if (!gameObject.active)
 		{
 			return;
 		}
@@ -363,10 +363,10 @@ public class MenuRatingPersonal : MonoBehaviour
 		for (int i = 0; i < squads.Count; i++)
 		{
 			Squad squad = squads[i];
-			GameObject gameObject = Object.Instantiate(squadratingrowprefab);
-			gameObject.transform.parent = scroll.contentContainer.transform;
-			gameObject.transform.localPosition = new Vector3(0f, i * 110 * -1, 0f);
-			RatingSquadRow ratingSquadRow = gameObject.GetComponent<RatingSquadRow>();
+			GameObject rowgo = Instantiate(squadratingrowprefab);
+			rowgo.transform.parent = scroll.contentContainer.transform;
+			rowgo.transform.localPosition = new Vector3(0f, -i * 110, 0f);
+			RatingSquadRow ratingSquadRow = rowgo.GetComponent<RatingSquadRow>();
 			ratingSquadRow.posemesh.text = (i + 1).ToString();
 			ratingSquadRow.squadName.text = squads[i].name;
 			ratingSquadRow.squadStatus.gameObject.SetActive(squads[i].status == 1);
@@ -409,10 +409,10 @@ public class MenuRatingPersonal : MonoBehaviour
 		{
 			CupRating cupRating = listCupRating[i];
 			int flagId = cupRating.flag_id;
-			GameObject gameObject = Object.Instantiate(cupratingrowprefab);
-			gameObject.transform.parent = scroll.contentContainer.transform;
-			gameObject.transform.localPosition = new Vector3(0f, i * 110 * -1, 0f);
-			RatingCupRow ratingCupRow = gameObject.GetComponent<RatingCupRow>();
+			GameObject rowgo = Instantiate(cupratingrowprefab);
+			rowgo.transform.parent = scroll.contentContainer.transform;
+			rowgo.transform.localPosition = new Vector3(0f, -i * 110, 0f);
+			RatingCupRow ratingCupRow = rowgo.GetComponent<RatingCupRow>();
 			ratingCupRow.posemesh.text = (i + 1).ToString();
 			// flag_id indexes ServerData.flagInfo directly, and the entry's name serves as both
 			// sprite and localisation key.
@@ -438,7 +438,7 @@ public class MenuRatingPersonal : MonoBehaviour
 			// The viewer's country row is the first one whose flag matches the viewer's flag.
 			if (flagId == SAUser.flag_id && myratecupobj == null)
 			{
-				myrowinlistgo = gameObject;
+				myrowinlistgo = rowgo;
 				myratecupobj = cupRating;
 				myratingcup.posemesh.text = (i + 1).ToString();
 				myratingcup.flagicon.SetSprite(ServerData.flagInfo[flagId].name);
@@ -477,36 +477,36 @@ public class MenuRatingPersonal : MonoBehaviour
 		contentgo.SetActive(true);
 		for (int i = 0; i < ratingarray.Size(); i++)
 		{
-			ISFSObject sFSObject = ratingarray.GetSFSObject(i);
-			GameObject gameObject = Object.Instantiate(ratingrowprefab);
-			gameObject.transform.parent = scroll.contentContainer.transform;
-			gameObject.transform.localPosition = new Vector3(0f, i * 110 * -1, 0f);
-			RatingPlayerRow ratingPlayerRow = gameObject.GetComponent<RatingPlayerRow>();
+			ISFSObject entry = ratingarray.GetSFSObject(i);
+			GameObject rowgo = Instantiate(ratingrowprefab);
+			rowgo.transform.parent = scroll.contentContainer.transform;
+			rowgo.transform.localPosition = new Vector3(0f, -i * 110, 0f);
+			RatingPlayerRow ratingPlayerRow = rowgo.GetComponent<RatingPlayerRow>();
 			// Personal rows show the server's position field, not the list index. Mercenary rows
 			// number themselves 1, 2, 3 and so on instead.
-			ratingPlayerRow.posemesh.text = sFSObject.GetInt("position").ToString();
-			ratingPlayerRow.rankicon.SetSprite(Title.GetImageName(sFSObject.GetLongOrInt("rpi", "rankpointsforimage")));
-			ratingPlayerRow.flagicon.SetSprite(ServerData.flagInfo[sFSObject.GetInt("flag")].name);
-			ratingPlayerRow.nickname.text = sFSObject.GetUtfString("nickname").ToUpper();
-			string squadName = sFSObject.GetUtfString("squad_name").ToUpper();
+			ratingPlayerRow.posemesh.text = entry.GetInt("position").ToString();
+			ratingPlayerRow.rankicon.SetSprite(Title.GetImageName(entry.GetLongOrInt("rpi", "rankpointsforimage")));
+			ratingPlayerRow.flagicon.SetSprite(ServerData.flagInfo[entry.GetInt("flag")].name);
+			ratingPlayerRow.nickname.text = entry.GetUtfString("nickname").ToUpper();
+			string squadName = entry.GetUtfString("squad_name").ToUpper();
 			// A non-empty squad name is put in front of the nickname in brackets.
 			if (squadName != string.Empty)
 			{
 				ratingPlayerRow.nickname.text = "[" + squadName + "] " + ratingPlayerRow.nickname.text;
 			}
-			int avatarId = sFSObject.GetInt("avatar_id");
+			int avatarId = entry.GetInt("avatar_id");
 			ratingPlayerRow.avatar.spriteId = ratingPlayerRow.avatar.GetSpriteIdByName(Shop.avatars[avatarId].name);
-			ratingPlayerRow.rankicon.SetSprite(Title.GetImageName(sFSObject.GetLongOrInt("rpi", "rankpointsforimage")));
-			int cupOne = sFSObject.GetInt("cup_1");
-			int cupThree = sFSObject.GetInt("cup_3");
-			bool isVeteran = sFSObject.GetBool("veteran");
+			ratingPlayerRow.rankicon.SetSprite(Title.GetImageName(entry.GetLongOrInt("rpi", "rankpointsforimage")));
+			int cupOne = entry.GetInt("cup_1");
+			int cupThree = entry.GetInt("cup_3");
+			bool isVeteran = entry.GetBool("veteran");
 			// A row shows the cup slot when cup_1 is non-zero or cup_3 is negative. A negative
 			// cup_3 shows the Cup_3 icon with no count.
 			if (cupOne != 0 || cupThree < 0)
 			{
 				ratingPlayerRow.cup.gameObject.SetActive(true);
 				ratingPlayerRow.veteran.gameObject.SetActive(isVeteran);
-				if (sFSObject.GetUtfString("nickname") == "SAMPLEHERO" && cupThree != 0)
+				if (entry.GetUtfString("nickname") == "SAMPLEHERO" && cupThree != 0)
 				{
 					ratingPlayerRow.cupIcon.SetSprite("Cup_3_1");
 					ratingPlayerRow.cupValue.gameObject.SetActive(false);
@@ -525,28 +525,28 @@ public class MenuRatingPersonal : MonoBehaviour
 					}
 				}
 			}
-			ratingPlayerRow.rankpoints.text = sFSObject.GetLongOrInt("rp", "rankpoints").ToString();
+			ratingPlayerRow.rankpoints.text = entry.GetLongOrInt("rp", "rankpoints").ToString();
 			if (i == 0)
 			{
 				ratingPlayerRow.isFirstPlace = true;
 			}
-			ratingPlayerRow.user_id = (int) sFSObject.GetLong("userdbid");
+			ratingPlayerRow.user_id = (int) entry.GetLong("userdbid");
 			// The first row whose user id matches the viewer becomes the pinned row and the marker
 			// that Update tracks.
-			if (sFSObject.GetLong("userdbid") == SAUser.USER_DB_ID && myrateobj == null)
+			if (entry.GetLong("userdbid") == SAUser.USER_DB_ID && myrateobj == null)
 			{
-				myrowinlistgo = gameObject;
-				myrateobj = sFSObject;
-				myrating.posemesh.text = sFSObject.GetInt("position").ToString();
-				myrating.rankicon.SetSprite(Title.GetImageName(sFSObject.GetLongOrInt("rpi", "rankpointsforimage")));
+				myrowinlistgo = rowgo;
+				myrateobj = entry;
+				myrating.posemesh.text = entry.GetInt("position").ToString();
+				myrating.rankicon.SetSprite(Title.GetImageName(entry.GetLongOrInt("rpi", "rankpointsforimage")));
 				myrating.avatar.spriteId = myrating.avatar.GetSpriteIdByName(Shop.avatars[avatarId].name);
-				myrating.flagicon.SetSprite(ServerData.flagInfo[sFSObject.GetInt("flag")].name);
-				myrating.nickname.text = sFSObject.GetUtfString("nickname").ToUpper();
+				myrating.flagicon.SetSprite(ServerData.flagInfo[entry.GetInt("flag")].name);
+				myrating.nickname.text = entry.GetUtfString("nickname").ToUpper();
 				if (squadName != string.Empty)
 				{
 					myrating.nickname.text = "[" + squadName + "] " + myrating.nickname.text;
 				}
-				myrating.rankpoints.text = sFSObject.GetLongOrInt("rp", "rankpoints").ToString();
+				myrating.rankpoints.text = entry.GetLongOrInt("rp", "rankpoints").ToString();
 				if ((cupOne != 0 || cupThree < 0) && myrating.cup != null)
 				{
 					myrating.cup.gameObject.SetActive(true);
@@ -574,7 +574,7 @@ public class MenuRatingPersonal : MonoBehaviour
 			}
 			if (i == 100 || i == ratingarray.Size() - 1)
 			{
-				Object.Destroy(gameObject);
+				Destroy(rowgo);
 			}
 			if (ratingPlayerRow != null)
 			{
@@ -621,7 +621,7 @@ public class MenuRatingPersonal : MonoBehaviour
 	{
 		// The five mercenary league tabs share OnGetMercRatings, so only the visible one renders
 		// the reply.
-		if (!base.gameObject.active)
+		if (!gameObject.active)
 		{
 			return;
 		}
@@ -630,25 +630,25 @@ public class MenuRatingPersonal : MonoBehaviour
 		contentgo.SetActive(true);
 		for (int i = 0; i < ratingarray.Size(); i++)
 		{
-			ISFSObject sFSObject = ratingarray.GetSFSObject(i);
-			GameObject gameObject = Object.Instantiate(ratingrowprefab);
-			gameObject.transform.parent = scroll.contentContainer.transform;
-			gameObject.transform.localPosition = new Vector3(0f, i * 110 * -1, 0f);
-			RatingPlayerRow ratingPlayerRow = gameObject.GetComponent<RatingPlayerRow>();
+			ISFSObject entry = ratingarray.GetSFSObject(i);
+			GameObject rowgo = Instantiate(ratingrowprefab);
+			rowgo.transform.parent = scroll.contentContainer.transform;
+			rowgo.transform.localPosition = new Vector3(0f, -i * 110, 0f);
+			RatingPlayerRow ratingPlayerRow = rowgo.GetComponent<RatingPlayerRow>();
 			int position = i + 1;
 			ratingPlayerRow.posemesh.text = position.ToString();
-			ratingPlayerRow.rankicon.SetSprite(Title.GetImageName(sFSObject.GetLongOrInt("rp", "rankpoints")));
-			ratingPlayerRow.flagicon.SetSprite(ServerData.flagInfo[sFSObject.GetInt("flag_id")].name);
-			ratingPlayerRow.nickname.text = sFSObject.GetUtfString("name").ToUpper();
-			string squadName = sFSObject.GetUtfString("squad_name").ToUpper();
+			ratingPlayerRow.rankicon.SetSprite(Title.GetImageName(entry.GetLongOrInt("rp", "rankpoints")));
+			ratingPlayerRow.flagicon.SetSprite(ServerData.flagInfo[entry.GetInt("flag_id")].name);
+			ratingPlayerRow.nickname.text = entry.GetUtfString("name").ToUpper();
+			string squadName = entry.GetUtfString("squad_name").ToUpper();
 			if (squadName != string.Empty)
 			{
 				ratingPlayerRow.nickname.text = "[" + squadName + "] " + ratingPlayerRow.nickname.text;
 			}
-			int avatarId = sFSObject.GetInt("avatar_id");
+			int avatarId = entry.GetInt("avatar_id");
 			ratingPlayerRow.avatar.spriteId = ratingPlayerRow.avatar.GetSpriteIdByName(Shop.avatars[avatarId].name);
 			ratingPlayerRow.contracts.gameObject.SetActive(true);
-			ratingPlayerRow.contracts.text = sFSObject.GetInt("contracts_completed") + "/" + sFSObject.GetInt("contracts_taken");
+			ratingPlayerRow.contracts.text = entry.GetInt("contracts_completed") + "/" + entry.GetInt("contracts_taken");
 			// Average contract time per contract taken, treated as minutes. For example,
 			// contracts_time 3000 and contracts_taken 2 give 1500, which is 1 day, 1 hour and 0
 			// minutes.
@@ -657,9 +657,9 @@ public class MenuRatingPersonal : MonoBehaviour
 			int minutes;
 			// Only players with at least one completed contract get an average. Everyone else
 			// shows "---".
-			if (sFSObject.GetInt("contracts_completed") != 0)
+			if (entry.GetInt("contracts_completed") != 0)
 			{
-				int averageMinutes = sFSObject.GetInt("contracts_time") / sFSObject.GetInt("contracts_taken");
+				int averageMinutes = entry.GetInt("contracts_time") / entry.GetInt("contracts_taken");
 				days = averageMinutes / 60 / 24;
 				hours = averageMinutes / 60 % 24;
 				minutes = averageMinutes % 60;
@@ -730,19 +730,19 @@ public class MenuRatingPersonal : MonoBehaviour
 			{
 				ratingPlayerRow.isFirstPlace = true;
 			}
-			ratingPlayerRow.user_id = sFSObject.GetInt("user_id");
+			ratingPlayerRow.user_id = entry.GetInt("user_id");
 			// Only mercenaries, or players with an active contract, get their own row pinned.
 			if (ServerData.IsMercenary() || ServerData.HasActiveContract())
 			{
 				if (ratingPlayerRow.user_id == SAUser.USER_DB_ID && myrateobj == null)
 				{
-					myrowinlistgo = gameObject;
-					myrateobj = sFSObject;
+					myrowinlistgo = rowgo;
+					myrateobj = entry;
 					myrating.posemesh.text = position.ToString();
-					myrating.rankicon.SetSprite(Title.GetImageName(sFSObject.GetLongOrInt("rp", "rankpoints")));
+					myrating.rankicon.SetSprite(Title.GetImageName(entry.GetLongOrInt("rp", "rankpoints")));
 					myrating.avatar.spriteId = myrating.avatar.GetSpriteIdByName(Shop.avatars[avatarId].name);
-					myrating.flagicon.SetSprite(ServerData.flagInfo[sFSObject.GetInt("flag_id")].name);
-					myrating.nickname.text = sFSObject.GetUtfString("name").ToUpper();
+					myrating.flagicon.SetSprite(ServerData.flagInfo[entry.GetInt("flag_id")].name);
+					myrating.nickname.text = entry.GetUtfString("name").ToUpper();
 					if (squadName != string.Empty)
 					{
 						myrating.nickname.text = "[" + squadName + "] " + myrating.nickname.text;
@@ -753,14 +753,14 @@ public class MenuRatingPersonal : MonoBehaviour
 				}
 				if (i == 100)
 				{
-					Object.Destroy(gameObject);
+					Destroy(rowgo);
 				}
 			}
 			if (ratingPlayerRow != null)
 			{
 				ratingPlayerRow.Setup();
 				// Players who are not active are drawn with a faded nickname at about 30% alpha.
-				if (!sFSObject.GetBool("is_active"))
+				if (!entry.GetBool("is_active"))
 				{
 					ratingPlayerRow.nickname.color = new Color(1f, 1f, 1f, 0.3019608f);
 				}
@@ -782,24 +782,24 @@ public class MenuRatingPersonal : MonoBehaviour
 		contentgo.SetActive(true);
 		for (int i = 0; i < ratingarray.Size(); i++)
 		{
-			ISFSObject sFSObject = ratingarray.GetSFSObject(i);
-			GameObject gameObject = Object.Instantiate(ratingrowprefab);
-			gameObject.transform.parent = scroll.contentContainer.transform;
-			gameObject.transform.localPosition = new Vector3(0f, i * 110 * -1, 0f);
-			RatingPlayerRow ratingPlayerRow = gameObject.GetComponent<RatingPlayerRow>();
+			ISFSObject entry = ratingarray.GetSFSObject(i);
+			GameObject rowgo = Instantiate(ratingrowprefab);
+			rowgo.transform.parent = scroll.contentContainer.transform;
+			rowgo.transform.localPosition = new Vector3(0f, -i * 110, 0f);
+			RatingPlayerRow ratingPlayerRow = rowgo.GetComponent<RatingPlayerRow>();
 			ratingPlayerRow.statusIсon.gameObject.SetActive(true);
 			ratingPlayerRow.rankpoints.text = string.Empty;
 			// Result colours: negative is red, 0 (running) is green, 1 is gray, and any other
 			// value is orange.
-			if (sFSObject.GetInt("result") < 0)
+			if (entry.GetInt("result") < 0)
 			{
 				ratingPlayerRow.statusIсon.color = new Color(0.88235295f, 0.24313726f, 0.1764706f);
 			}
-			else if (sFSObject.GetInt("result") == 0)
+			else if (entry.GetInt("result") == 0)
 			{
 				ratingPlayerRow.statusIсon.color = new Color(0.2901961f, 0.76862746f, 0f);
 			}
-			else if (sFSObject.GetInt("result") == 1)
+			else if (entry.GetInt("result") == 1)
 			{
 				ratingPlayerRow.statusIсon.color = Color.gray;
 			}
@@ -809,35 +809,35 @@ public class MenuRatingPersonal : MonoBehaviour
 			}
 			// start is in Unix seconds UTC. It is shown in the viewer's local time.
 			System.DateTime dateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc);
-			dateTime = dateTime.AddSeconds(sFSObject.GetInt("start")).ToLocalTime();
+			dateTime = dateTime.AddSeconds(entry.GetInt("start")).ToLocalTime();
 			// The date is formatted with the current UI language's culture, so month names follow
 			// the game language.
 			ratingPlayerRow.posemesh.text = string.Format(System.Globalization.CultureInfo.CreateSpecificCulture(Localization.currentLanguage.ToString()), "{0:dd MMM HH:mm}", dateTime).ToUpper();
 			int payout = 0;
 			// Fraction of the goal reached. It sizes the progress bar and gates the prolong
 			// button.
-			float progress = (float)sFSObject.GetInt("progress") / sFSObject.GetInt("goal");
+			float progress = (float)entry.GetInt("progress") / entry.GetInt("goal");
 			if (ServerData.IsMercenary( ) || ServerData.HasActiveContract())
 			{
 				ratingPlayerRow.cost.gameObject.SetActive(true);
 				// For result -1 the payout scales with progress. For example, progress 30 of goal
 				// 60 with cost 200 shows 100. Every other result shows the full cost.
-				if (sFSObject.GetInt("result") == -1)
+				if (entry.GetInt("result") == -1)
 				{
-					payout = (int)(progress * sFSObject.GetInt("cost"));
+					payout = (int)(progress * entry.GetInt("cost"));
 				}
 				else
 				{
-					payout = sFSObject.GetInt("cost");
+					payout = entry.GetInt("cost");
 				}
 				ratingPlayerRow.costValue.text = payout.ToString();
-				if (sFSObject.GetInt("result") != 0 && sFSObject.GetInt("end") != 0)
+				if (entry.GetInt("result") != 0 && entry.GetInt("end") != 0)
 				{
 					// end and start are Unix seconds. For example, a span of 90061 seconds gives 1
 					// day, 1 hour and 1 minute.
-					int days = (sFSObject.GetInt("end") - sFSObject.GetInt("start")) / 60 / 60 / 24;
-					int hours = (sFSObject.GetInt("end") - sFSObject.GetInt("start")) / 60 / 60 % 24;
-					int minutes = (sFSObject.GetInt("end") - sFSObject.GetInt("start")) / 60 % 60;
+					int days = (entry.GetInt("end") - entry.GetInt("start")) / 60 / 60 / 24;
+					int hours = (entry.GetInt("end") - entry.GetInt("start")) / 60 / 60 % 24;
+					int minutes = (entry.GetInt("end") - entry.GetInt("start")) / 60 % 60;
 					string daysText;
 					if (days != 0)
 					{
@@ -900,9 +900,9 @@ public class MenuRatingPersonal : MonoBehaviour
 			{
 				// Records the merc of each running contract once, so the shared set holds no
 				// duplicates.
-				if (sFSObject.GetInt("result") == 0 && !MercContractBtnControl.my_active_mercs.Contains(sFSObject.GetInt("merc_id")))
+				if (entry.GetInt("result") == 0 && !MercContractBtnControl.my_active_mercs.Contains(entry.GetInt("merc_id")))
 				{
-					MercContractBtnControl.my_active_mercs.Add(sFSObject.GetInt("merc_id"));
+					MercContractBtnControl.my_active_mercs.Add(entry.GetInt("merc_id"));
 				}
 				ratingPlayerRow.progress.gameObject.SetActive(true);
 				float x = ratingPlayerRow.progressBar.dimensions.x;
@@ -915,41 +915,41 @@ public class MenuRatingPersonal : MonoBehaviour
 				// The bar width is the prefab width times the fraction. For example, width 300 and
 				// fraction 0.5 give 150.
 				ratingPlayerRow.progressBar.dimensions = new Vector2(x * progress, ratingPlayerRow.progressBar.dimensions.y);
-				ratingPlayerRow.points_progress = sFSObject.GetInt("progress");
-				ratingPlayerRow.points_goal = sFSObject.GetInt("goal");
+				ratingPlayerRow.points_progress = entry.GetInt("progress");
+				ratingPlayerRow.points_goal = entry.GetInt("goal");
 				// Prolonging is offered only for a running contract (result 0) that is at least
 				// half done, has no follow-up contract yet, and is not already listed as prolonged
 				// in this client.
-				ratingPlayerRow.prolongBtn.gameObject.SetActive(progress >= 0.5f && sFSObject.GetInt("result") == 0 && sFSObject.GetInt("next_contract") == 0 && !MercContractBtnControl.prolonged_contracts.Contains(sFSObject.GetInt("id")));
-				ratingPlayerRow.contract_id = sFSObject.GetInt("id");
-				ratingPlayerRow.contract_merc_id = sFSObject.GetInt("merc_id");
-				ratingPlayerRow.cup_option = sFSObject.GetInt("squad_cup");
+				ratingPlayerRow.prolongBtn.gameObject.SetActive(progress >= 0.5f && entry.GetInt("result") == 0 && entry.GetInt("next_contract") == 0 && !MercContractBtnControl.prolonged_contracts.Contains(entry.GetInt("id")));
+				ratingPlayerRow.contract_id = entry.GetInt("id");
+				ratingPlayerRow.contract_merc_id = entry.GetInt("merc_id");
+				ratingPlayerRow.cup_option = entry.GetInt("squad_cup");
 			}
-			if (sFSObject.GetInt("squad_cup") != 0)
+			if (entry.GetInt("squad_cup") != 0)
 			{
 				ratingPlayerRow.cup.SetActive(true);
 				ratingPlayerRow.cupValue.text = string.Empty;
 				ratingPlayerRow.cupIcon.SetSprite("Cup_2");
 			}
-			ratingPlayerRow.rankicon.SetSprite(Title.GetImageName(sFSObject.GetLongOrInt("erp", "employer_rankpoints")));
-			ratingPlayerRow.flagicon.SetSprite(ServerData.flagInfo[sFSObject.GetInt("employer_flag_id")].name);
-			ratingPlayerRow.nickname.text = sFSObject.GetUtfString("employer_name").ToUpper();
+			ratingPlayerRow.rankicon.SetSprite(Title.GetImageName(entry.GetLongOrInt("erp", "employer_rankpoints")));
+			ratingPlayerRow.flagicon.SetSprite(ServerData.flagInfo[entry.GetInt("employer_flag_id")].name);
+			ratingPlayerRow.nickname.text = entry.GetUtfString("employer_name").ToUpper();
 			ratingPlayerRow.swap_name = ratingPlayerRow.nickname.text;
-			int employerAvatarId = sFSObject.GetInt("employer_avatar_id");
+			int employerAvatarId = entry.GetInt("employer_avatar_id");
 			ratingPlayerRow.avatar.spriteId = ratingPlayerRow.avatar.GetSpriteIdByName(Shop.avatars[employerAvatarId].name);
 			// A mercenary, or a player with an active contract, sees the employer on each row.
 			// Otherwise the row links to the merc.
 			if (ServerData.IsMercenary( ) || ServerData.HasActiveContract())
 			{
-				ratingPlayerRow.user_id = sFSObject.GetInt("employer_id");
+				ratingPlayerRow.user_id = entry.GetInt("employer_id");
 			}
 			else
 			{
-				ratingPlayerRow.user_id = sFSObject.GetInt("merc_id");
+				ratingPlayerRow.user_id = entry.GetInt("merc_id");
 			}
 			// A cancelled contract (result -2) replaces the cost with a dimmed cancel label and
 			// hides the progress and contract counters.
-			if (sFSObject.GetInt("result") == -2)
+			if (entry.GetInt("result") == -2)
 			{
 				ratingPlayerRow.contracts.gameObject.SetActive(false);
 				ratingPlayerRow.cost.gameObject.SetActive(true);
