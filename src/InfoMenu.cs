@@ -18,7 +18,7 @@ public class InfoMenu : MonoBehaviour
 
 	private float scrollpose;
 
-	private float speed = 2E-2f;
+	private float speed = 0.02f;
 
 	public string LocalizationPrefix;
 
@@ -32,14 +32,14 @@ public class InfoMenu : MonoBehaviour
 		// once.
 		if (i > 0)
 		{
-			if (!(this.workers[i].role == this.workers[i - 1].role))
+			if (this.workers[i].role != this.workers[i - 1].role)
 			{
-				LocalizationTextMesh localizationTextMesh = newelement.role.gameObject.AddComponent<LocalizationTextMesh>();
-				localizationTextMesh.wordIndex = this.workers[i].role;
+				LocalizationTextMesh roleTextMesh = newelement.role.gameObject.AddComponent<LocalizationTextMesh>();
+				roleTextMesh.wordIndex = this.workers[i].role;
 				// Agreement text is always shown in English, whatever the current language.
 				if (this.LocalizationPrefix.Contains("INFO_AGREEMENT_"))
 				{
-					localizationTextMesh.languageOverride = "en";
+					roleTextMesh.languageOverride = "en";
 				}
 			}
 			else
@@ -49,18 +49,18 @@ public class InfoMenu : MonoBehaviour
 		}
 		else
 		{
-			LocalizationTextMesh localizationTextMesh2 = newelement.role.gameObject.AddComponent<LocalizationTextMesh>();
-			localizationTextMesh2.wordIndex = this.workers[i].role;
+			LocalizationTextMesh roleTextMesh = newelement.role.gameObject.AddComponent<LocalizationTextMesh>();
+			roleTextMesh.wordIndex = this.workers[i].role;
 			if (this.LocalizationPrefix.Contains("INFO_AGREEMENT_"))
 			{
-				localizationTextMesh2.languageOverride = "en";
+				roleTextMesh.languageOverride = "en";
 			}
 		}
-		LocalizationTextMesh localizationTextMesh3 = newelement.peoplename.gameObject.AddComponent<LocalizationTextMesh>();
-		localizationTextMesh3.wordIndex = this.workers[i].name;
+		LocalizationTextMesh nameTextMesh = newelement.peoplename.gameObject.AddComponent<LocalizationTextMesh>();
+		nameTextMesh.wordIndex = this.workers[i].name;
 		if (this.LocalizationPrefix.Contains("INFO_AGREEMENT_"))
 		{
-			localizationTextMesh3.languageOverride = "en";
+			nameTextMesh.languageOverride = "en";
 		}
 	}
 
@@ -82,16 +82,13 @@ public class InfoMenu : MonoBehaviour
 			Debug.LogWarning("Credits element not found");
 			return;
 		}
-		int i2 = 0;
-		int count = this.workers.Count;
-		while (i2 < count)
+		for (int i = 0; i < this.workers.Count; i++)
 		{
-			CreditsElement creditsElement2 = UnityEngine.Object.Instantiate(creditsElement);
-			creditsElement2.transform.parent = this.scrollablearea.contentContainer.transform;
-			creditsElement2.transform.position = creditsElement.transform.position;
-			creditsElement2.transform.localPosition = new Vector3(creditsElement2.transform.localPosition.x, creditsElement.transform.localPosition.y + this.step * i2 * -1f, creditsElement2.transform.localPosition.z);
-			this.OnPrepareCell(creditsElement2, i2);
-			i2++;
+			CreditsElement newelement = Instantiate(creditsElement);
+			newelement.transform.parent = this.scrollablearea.contentContainer.transform;
+			newelement.transform.position = creditsElement.transform.position;
+			newelement.transform.localPosition = new Vector3(newelement.transform.localPosition.x, creditsElement.transform.localPosition.y - this.step * i, newelement.transform.localPosition.z);
+			this.OnPrepareCell(newelement, i);
 		}
 		// The extra 1024 units of content let the last rows scroll fully past before wrapping.
 		this.scrollablearea.ContentLength = this.scrollablearea.MeasureContentLength() + 1024f;
@@ -114,7 +111,7 @@ public class InfoMenu : MonoBehaviour
 			// list length.
 			this.scrollpose += this.speed * Time.deltaTime * 10000f / this.scrollablearea.ContentLength;
 			// Past the end the position jumps back to the top, so the list loops.
-			this.scrollpose = ((!(this.scrollpose > 1f)) ? this.scrollpose : 0f);
+			this.scrollpose = this.scrollpose > 1f ? 0f : this.scrollpose;
 			this.scrollablearea.SetScrollPercentWithoutEvent(this.scrollpose);
 		}
 	}
