@@ -20,6 +20,6 @@ public class GUIAlign : MonoBehaviour {
     {
         // Only x is changed; y and z keep whatever they were.
         if (m_Renderer != null)
-            m_Transform.localPosition = new Vector3(Mathf.Abs((float)m_Renderer.bounds.center.x - (float)m_Renderer.bounds.max.x) * 2f, m_Transform.localPosition.y, m_Transform.localPosition.z);
+            m_Transform.localPosition = new Vector3(Mathf.Abs(m_Renderer.bounds.center.x - m_Renderer.bounds.max.x) * 2f, m_Transform.localPosition.y, m_Transform.localPosition.z);
     }
 }

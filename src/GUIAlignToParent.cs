@@ -28,7 +28,7 @@ public class GUIAlignToParent : MonoBehaviour
     void LateUpdate()
     {
         if (m_Renderer != null)
-            m_Transform.localPosition = new Vector3(Mathf.Abs((float)m_Renderer.bounds.center.x - (float)m_Renderer.bounds.max.x) + m_Offset.x,
+            m_Transform.localPosition = new Vector3(Mathf.Abs(m_Renderer.bounds.center.x - m_Renderer.bounds.max.x) + m_Offset.x,
                     m_StartPosition.y + m_Offset.y, m_StartPosition.z);
     }
 }

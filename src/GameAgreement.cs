@@ -8,10 +8,10 @@ public class GameAgreement : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        string temp; temp = PlayerPrefs.GetString(PlayerPrefsKeys.AGREEMENT);
+        string storedAgreement = PlayerPrefs.GetString(PlayerPrefsKeys.AGREEMENT);
         // Opens only while no agreement value is stored and the player still has the name
         // "PLAYER".
-        if (temp.Length == 0 && SAUser.PLAYER_NAME == "PLAYER")
+        if (storedAgreement.Length == 0 && SAUser.PLAYER_NAME == "PLAYER")
         {
             var agreement = DialogCamera.Instance.CreateDailog<MessageGirl02Dialog>("AgreementDialog");
             agreement.priority = DialogBasic.priorityAgreementDialog;

@@ -110,7 +110,7 @@ public class MercHireDialog : DialogBasic {
     {
         contract_id = contractID;
         contract_merc_id = mercID;
-        is_cup_enabled = squadCupOpt != 0 ? true : false;
+        is_cup_enabled = squadCupOpt != 0;
         onProlongOk = prolongHandler;
         header.text = Localization.GetTranslationForWord(Localization.GetWord("MERC_PROLONG_HEADER"));
         buttonText.text = Localization.GetTranslationForWord(Localization.GetWord("MERC_PROLONG_BUTTON"));

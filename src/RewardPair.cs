@@ -26,7 +26,7 @@ public class RewardPair : MonoBehaviour {
 	public void ShowVIP (int value1, int value2)
 	{
 		// The next-level column is hidden at VIP 10, so level 10 is treated as the top level.
-		vip_2.gameObject.SetActive (!(SAUser.vip_status == 10));
+		vip_2.gameObject.SetActive (SAUser.vip_status != 10);
 		vip_status_1.text = Localization.GetTranslationForWord(Localization.GetWord("VIP")) + " " + SAUser.vip_status.ToString();
 		// The second label always shows one level above the current one.
 		vip_status_2.text = Localization.GetTranslationForWord(Localization.GetWord("VIP")) + " " + (SAUser.vip_status + 1).ToString();

@@ -76,7 +76,7 @@ public class SensitivityController : MonoBehaviour
 		// it closes.
 		if (valueChanged)
 		{
-			SocketServer.Instance.ChangeSensitivity((GetInGameSensitivity()));
+			SocketServer.Instance.ChangeSensitivity(GetInGameSensitivity());
 			valueChanged = false;
 		}
 	}
@@ -100,7 +100,7 @@ public class SensitivityController : MonoBehaviour
 			// Four tick marks are placed at 1/4, 2/4, 3/4 and 4/4 of the bar length, matching the
 			// snap points.
 			for (int i = 1; i <= steps; i++) 
-				(Instantiate(step, step.transform.parent) as Transform).localPosition 
+				Instantiate(step, step.parent).localPosition 
 					+= new Vector3(bar.scrollBarLength / steps * i, 0, 0); 
 
 			// On release the bar snaps to the nearest quarter, e.g. 0.6 becomes 0.5.

@@ -8,10 +8,10 @@ public class WhatsNew : MonoBehaviour
 {
 	void Start ()
     {
-        string temp; temp = PlayerPrefs.GetString(PlayerPrefsKeys.LAST_VERSION);
+        string lastVersion = PlayerPrefs.GetString(PlayerPrefsKeys.LAST_VERSION);
         // A first install has no stored version and shows nothing; any version change shows the
         // notes.
-        if (temp.Length > 0 && SniperArena.client_version.CompareTo(temp) != 0)
+        if (lastVersion.Length > 0 && SniperArena.client_version.CompareTo(lastVersion) != 0)
         {
             List<string> Patchnotes = new List<string>();
             string Prefix = "PATCH_NOTES_" + NativePlugin.GetPlatformName() + "_" + SniperArena.client_version + "_";
@@ -19,20 +19,20 @@ public class WhatsNew : MonoBehaviour
             // all later notes.
             for (int i = 1; Localization.GetWordUnsafe(Prefix + i) != null; i++)
             {
-                string temps = Localization.GetTranslationForWordIndex(Prefix + i);
-                if (temps.Length > 0)
+                string note = Localization.GetTranslationForWordIndex(Prefix + i);
+                if (note.Length > 0)
                 {
-                    Patchnotes.Add(temps);
+                    Patchnotes.Add(note);
                 }
             }
             // Reversed before creating dialogs, presumably so the dialog made last, note 1, ends
             // up in front.
             Patchnotes.Reverse();
-            foreach (string startperson in Patchnotes)
+            foreach (string note in Patchnotes)
             {
                 MessageGirl02Dialog message = DialogCamera.Instance.CreateDailog<MessageGirl02Dialog>("WhatsNewDialog");
                 message.SetHeader(string.Empty);
-                message.SetMessage(startperson);
+                message.SetMessage(note);
                 message.Show();
             }
         }
